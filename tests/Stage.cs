@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -36,6 +38,35 @@ public abstract class Stage
     protected static Rigidbody2D Body(string name) => Find(name).GetComponent<Rigidbody2D>();
     protected static Vector3 Position(string name) => Find(name).transform.position;
     protected static int Souls => DataStorage.Instance.GetInt("SoulCount", 0);
+
+    // The lines the run writes while it does this.
+    protected static string Output(Action act)
+    {
+        TextWriter before = Console.Out;
+        var lines = new StringWriter();
+        Console.SetOut(lines);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(before);
+        }
+        return lines.ToString();
+    }
+
+    // Whether its sprite goes off at some frame of the next ten.
+    protected static bool Blinks(string name)
+    {
+        bool hidden = false;
+        for (int i = 0; i < 10; i++)
+        {
+            Run(1);
+            hidden |= !Find(name).GetComponent<SpriteRenderer>().enabled;
+        }
+        return hidden;
+    }
 
     // Puts the object there, at rest.
     protected static void Place(string name, float x, float y)

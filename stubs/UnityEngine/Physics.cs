@@ -206,10 +206,11 @@ namespace UnityEngine
             }
             var previous = Colliding;
             Colliding = colliding;
+            // A new contact is told to the moving body and to the solid's object.
             foreach (var (a, b) in colliding.Where(p => !previous.Contains(p)).ToArray())
             {
-                a.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
-                b.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
+                bodyOf[a].gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
+                b.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = bodyOf[a].gameObject });
             }
 
             var boxes = colliders.ToDictionary(c => c, c => c.Box);
@@ -249,11 +250,12 @@ namespace UnityEngine
                 {
                     if (Ignored.Contains((c, s)) || !Overlap(Across(box, axis), Across(sBox, axis), Eps))
                         continue;
+                    // A collider whose centre is still short of the solid is also pushed back out of it.
                     float lo = Pick(box.Min, axis), hi = Pick(box.Max, axis), sLo = Pick(sBox.Min, axis), sHi = Pick(sBox.Max, axis);
-                    if (delta > 0 && hi <= sLo + Eps)
-                        gaps.Add((c, s, Math.Max(0, sLo - hi)));
-                    else if (delta < 0 && lo >= sHi - Eps)
-                        gaps.Add((c, s, Math.Max(0, lo - sHi)));
+                    if (delta > 0 && (lo + hi) / 2 <= sLo)
+                        gaps.Add((c, s, sLo - hi));
+                    else if (delta < 0 && (lo + hi) / 2 >= sHi)
+                        gaps.Add((c, s, lo - sHi));
                 }
             }
             float allowed = Math.Abs(delta);
