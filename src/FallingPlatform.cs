@@ -28,7 +28,7 @@ public class FallingPlatform : MonoBehaviour
                 break;
             }
 
-            if (Enemies[Enemies.Count -1] == null)
+            if (x == Enemies.Count -1)
             {
                 for (int y = 0; y < platform.Count; y++)
                 {

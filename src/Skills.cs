@@ -67,13 +67,14 @@ public class Skills : MonoBehaviour {
 
 		if (!GameManager.Paused) //If game is not paused
         {
+			// Before the skill inputs, so an aimed-down strike keeps its downward push for its first frame.
+			SwiftStrikeChecker (); //Check if player activated swift strike
+
 			// Healing locks out new skill input, but cooldowns and the running effects still tick.
 			if (!usingPetHead) //If player is not healing
             {
 				SkillControls (); //Check the skill inputs
 			}
-
-			SwiftStrikeChecker (); //Check if player activated swift strike
 
 			CheckCdPos (); //Check the cd postions
 

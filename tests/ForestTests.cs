@@ -58,7 +58,7 @@ public class ForestTests : Stage
     }
 
     [Fact]
-    public void Camera()
+    public void CameraFollows()
     {
         Play();
         var rig = Find("CameraRig").transform;
@@ -70,7 +70,7 @@ public class ForestTests : Stage
         Run(90);
         Assert.Equal(60, rig.position.x, 0);
         Assert.Equal(1.5f, rig.position.y, 2);
-        var cam = Find("Main Camera").GetComponent<UnityEngine.Camera>();
+        var cam = Find("Main Camera").GetComponent<Camera>();
         Assert.Equal(2, Position("FlagMarker").y);
         Assert.Equal(cam.ViewportToWorldPoint(new Vector3(0.99f, 0, 0)).x, Position("FlagMarker").x, 2);
 
@@ -159,5 +159,256 @@ public class ForestTests : Stage
         Body("Player").constraints = RigidbodyConstraints2D.FreezeRotation;
         Run(10, KeyCode.RightArrow);
         Assert.Equal(0, Body("Player").velocity.x);
+    }
+
+    [Fact]
+    public void GroundEnemies()
+    {
+        Play();
+        var enemy = Find("ForestEnemy").GetComponent<Ground_Enemy_AI_Forest>();
+        Run(300);
+        Assert.InRange(Position("ForestEnemy").x, 71, 79);
+
+        // At the pen wall it turns.
+        Place("ForestEnemy", 80.6f, 0.5f);
+        enemy.MovementSpeed = 2;
+        enemy.IdleTimer = 10;
+        Run(1);
+        Assert.Equal(-2, enemy.MovementSpeed);
+        Assert.True(enemy.transform.localScale.x < 0);
+
+        // Seeing the player it chases at its aggro speed, charging up jumps, until it has not seen
+        // the player for a while.
+        Place("Player", 71, 1);
+        Run(3);
+        Assert.Equal(-5, enemy.MovementSpeed);
+        float highest = 0;
+        for (int i = 0; i < 120; i++)
+        {
+            Run(1);
+            highest = System.Math.Max(highest, Position("ForestEnemy").y);
+        }
+        Assert.True(highest > 1.5f);
+        Place("Player", 20, 1);
+        Run(400);
+        Assert.Equal(2, System.Math.Abs(enemy.MovementSpeed));
+
+        // At 0 health it drops its souls and is gone.
+        enemy.Health = 1;
+        Place("ForestEnemy", 75, 0.5f);
+        Place("Player", 73.5f, 1);
+        Run(3, KeyCode.X);
+        Assert.Null(Find("ForestEnemy"));
+        Assert.Equal(3, Engine.Scene.Count(g => g.name == "Soul(Clone)"));
+    }
+
+    [Fact]
+    public void AirEnemy()
+    {
+        Play();
+        var flyer = Find("Flyer").GetComponent<Air_Enemy_AI>();
+        float low = 99, high = 0, left = 999, right = 0;
+        for (int i = 0; i < 120; i++)
+        {
+            Run(1);
+            low = System.Math.Min(low, Position("Flyer").y);
+            high = System.Math.Max(high, Position("Flyer").y);
+            left = System.Math.Min(left, Position("Flyer").x);
+            right = System.Math.Max(right, Position("Flyer").x);
+        }
+        Assert.True(high - low > 0.5f && right - left > 0.5f);
+
+        Place("Player", Position("Flyer").x - 4, 1);
+        float before = Position("Flyer").x - Position("Player").x;
+        Run(20);
+        Assert.True(Position("Flyer").x - Position("Player").x < before - 1);
+
+        Place("Flyer", Position("Player").x + 1.5f, 2);
+        Run(1, KeyCode.X);
+        Run(2);
+        Assert.Equal(1, flyer.Health);
+        Assert.Equal(10, Body("Flyer").velocity.y, 0);
+
+        Run(40);
+        Place("Flyer", Position("Player").x + 1, 3);
+        Run(1, KeyCode.C);
+        Run(60);
+        Assert.Equal(0.5f, Position("Flyer").y, 1);
+    }
+
+    [Fact]
+    public void SoulsAreCollected()
+    {
+        Run(115);
+        Assert.Equal(50, SoulCount);
+        var slider = Find("SoulSlider").GetComponent<Slider>();
+        Assert.Equal(50, slider.value);
+        Run(1, KeyCode.Q);
+        Run(1);
+        Assert.Equal(40, slider.value);
+        DataStorage.Instance.SetInt("SoulCount", 150);
+        Run(1);
+        Assert.Equal(100, slider.value);
+        Assert.Equal(100, SoulCount);
+
+        // A soul counts after 0.35 s of game time in the pickup zone.
+        DataStorage.Instance.SetInt("SoulCount", 0);
+        Place("Player", 20, 1);
+        Object.Instantiate(Find("ForestEnemy").GetComponent<AI_Parent>().ScoreObject, new Vector3(20, 0.5f), Quaternion.identity);
+        Run(20);
+        Assert.Equal(0, SoulCount);
+        Run(3);
+        Assert.Equal(10, SoulCount);
+        Assert.Null(Find("Soul(Clone)"));
+    }
+
+    [Fact]
+    public void SkillsSpendSouls()
+    {
+        Play();
+        Place("Player", 20, 1);
+        Run(1, KeyCode.Z);
+        Run(2);
+        Assert.Equal(35, SoulCount);
+        Assert.Equal(100, Body("Player").velocity.x);
+        Assert.False(Find("DamageCollider").GetComponent<BoxCollider2D>().enabled);
+        Assert.NotNull(Find("Ghost(Clone)"));
+        Assert.NotNull(Find("DashCD(Clone)"));
+        Run(10);
+        Assert.True(ThePlayer.GetComponent<PlayerMovement>().enabled);
+        Run(1, KeyCode.Z);
+        Assert.Equal(35, SoulCount);
+        Run(120);
+        Assert.Null(Find("DashCD(Clone)"));
+
+        // Down+Z in the air also dives.
+        Place("Player", 20, 5);
+        Run(1, KeyCode.DownArrow, KeyCode.Z);
+        Run(2);
+        Assert.True(Position("Player").y < 4.5f);
+        Run(60);
+
+        // Heal: a life back, 2 s in place, its icon beside the counter's.
+        Place("Player", 62, 1);
+        Run(60);
+        Assert.Equal(4, Player.GetLife());
+        DataStorage.Instance.SetInt("SoulCount", 35);
+        Place("Player", 20, 1);
+        Run(1, KeyCode.C);
+        Run(1, KeyCode.A);
+        Assert.Equal(5, Player.GetLife());
+        Assert.Equal(5, SoulCount);
+        Assert.Equal("PetHead", Player_Anim.Anim.State);
+        Run(2);
+        Assert.Equal(Position("CounterCD(Clone)").x + 1.3f, Position("HealCD(Clone)").x, 3);
+        float x = Position("Player").x;
+        Run(60, KeyCode.RightArrow);
+        Assert.Equal(x, Position("Player").x, 3);
+        Run(60);
+
+        // Too few souls: nothing happens.
+        Run(1, KeyCode.Z);
+        Assert.Equal(5, SoulCount);
+        Assert.NotEqual(100, Body("Player").velocity.x);
+    }
+
+    [Fact]
+    public void CrushSkill()
+    {
+        Play();
+        Place("Player", 20, 1);
+        string sounds = Output(() => Run(1, KeyCode.LeftShift, KeyCode.X));
+        Assert.Contains("Sound: CrushMiss", sounds);
+        Assert.Equal(35, SoulCount);
+
+        Place("Player", 115.5f, 1);
+        Place("Shooter", 117, 0.5f);
+        Run(2);
+        Run(1, KeyCode.LeftShift, KeyCode.X);
+        Run(1);
+        Assert.Null(Find("Shooter"));
+        Assert.Equal(20, SoulCount);
+        Assert.Equal(9, Engine.Scene.Count(g => g.name == "Soul(Clone)"));
+        Assert.NotNull(Find("CrushCD(Clone)"));
+    }
+
+    [Fact]
+    public void FallingPlatforms()
+    {
+        Play();
+        Object.Destroy(Find("Jumper"));
+        Object.Destroy(Find("Shooter"));
+        Run(30);
+        Assert.Equal(2.75f, Position("FallingPlatform").y);
+        Object.Destroy(Find("Roller"));
+        Run(30);
+        Assert.True(Position("FallingPlatform").y < 2.5f);
+        Run(160);
+        Assert.Null(Find("FallingPlatform"));
+    }
+
+    [Fact]
+    public void PauseMenuPausesTheGame()
+    {
+        Play();
+        var menu = Find("PauseMenu").GetComponent<Pause_Menu>();
+        string Buttons() => string.Join(" ", menu.PauseButtonImage.Select(i => i.sprite.name));
+        Place("Player", 20, 1);
+        Press(KeyCode.Escape);
+        Assert.True(GameManager.Paused);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(menu.GetComponent<Canvas>().enabled);
+        Run(10, KeyCode.LeftArrow);
+        Assert.Equal(20, Position("Player").x);
+        Assert.Equal(0, Body("Player").velocity.x);
+
+        Press(KeyCode.UpArrow);
+        Assert.Equal("Resume HowToPlay Quit_On", Buttons());
+        Press(KeyCode.DownArrow);
+        Assert.Equal("Resume_On HowToPlay Quit", Buttons());
+        Press(KeyCode.DownArrow);
+        Assert.Equal("Resume HowToPlay_On Quit", Buttons());
+        Press(KeyCode.Z);
+        Assert.True(menu.HowToPlayUI.GetComponent<Animator>().Parameters.ContainsKey("In"));
+        Run(60);
+        Press(KeyCode.X);
+        Assert.True(menu.HowToPlayUI.GetComponent<Animator>().Parameters.ContainsKey("Out"));
+        Run(45);
+        Press(KeyCode.Escape);
+        Assert.False(GameManager.Paused);
+        Assert.Equal(1, Time.timeScale);
+
+        Press(KeyCode.P);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.Return);
+        Run(60);
+        Press(KeyCode.RightArrow);
+        Assert.Equal("Yes No_On", string.Join(" ", menu.QuitButtonImage.Select(i => i.sprite.name)));
+        Press(KeyCode.Z);
+        Run(45);
+        Assert.Equal("Resume HowToPlay Quit_On", Buttons());
+        Press(KeyCode.Z);
+        Run(60);
+        Press(KeyCode.LeftArrow);
+        Press(KeyCode.LeftArrow);
+        Assert.Equal("Yes_On No", string.Join(" ", menu.QuitButtonImage.Select(i => i.sprite.name)));
+        string lines = Output(() => Run(1, KeyCode.Return));
+        Assert.Contains("Scene: MainMenu", lines);
+        Assert.False(GameManager.Paused);
+        Assert.True(Engine.Ended);
+    }
+
+    [Fact]
+    public void SoundPlaysThroughTheBank()
+    {
+        Play();
+        var bank = Find("SoundBank").GetComponent<Sound_Bank>();
+        Assert.Equal(0.6f, bank.Sounds_BGM[0].volume);
+        Assert.Contains("Sound: Swing at 1", Output(() => Run(1, KeyCode.X)));
+        Sound_Bank.Mute = true;
+        Run(1);
+        Assert.Equal(0, bank.Sounds_BGM[0].volume);
+        Assert.Equal(0, bank.Sounds_Player_SFX[0].volume);
+        Assert.Contains("Sound: CounterSwing at 0", Output(() => Run(1, KeyCode.C)));
     }
 }

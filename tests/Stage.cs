@@ -30,6 +30,13 @@ public abstract class Stage
             Engine.Frame(keys);
     }
 
+    // A tap: held one frame, let go the next.
+    protected static void Press(params KeyCode[] keys)
+    {
+        Run(1, keys);
+        Run(1);
+    }
+
     // Past the walk-in, with the keys working.
     protected static void Play() => Run(115);
 
@@ -37,7 +44,7 @@ public abstract class Stage
     protected static GameObject ThePlayer => Find("Player");
     protected static Rigidbody2D Body(string name) => Find(name).GetComponent<Rigidbody2D>();
     protected static Vector3 Position(string name) => Find(name).transform.position;
-    protected static int Souls => DataStorage.Instance.GetInt("SoulCount", 0);
+    protected static int SoulCount => DataStorage.Instance.GetInt("SoulCount", 0);
 
     // The lines the run writes while it does this.
     protected static string Output(Action act)

@@ -98,7 +98,7 @@ namespace UnityEngine
         static void Unload()
         {
             foreach (GameObject g in Objects)
-                g.Destroyed = true;
+                Kill(g);
             Objects.Clear();
             Coroutines.Clear();
             Destroys.Clear();
@@ -121,11 +121,20 @@ namespace UnityEngine
                 c.gameObject.Components.Remove(c);
             if (target is GameObject g)
             {
+                Kill(g);
                 foreach (Transform child in g.transform.Children.ToArray())
                     Remove(child.gameObject);
                 g.transform.parent?.Children.Remove(g.transform);
                 Objects.Remove(g);
             }
+        }
+
+        // The object and its components compare equal to null from now on.
+        static void Kill(GameObject g)
+        {
+            g.Destroyed = true;
+            foreach (Component c in g.Components)
+                c.Destroyed = true;
         }
 
         // Resumes the coroutine up to its next yield; false once it has ended.
