@@ -81,20 +81,23 @@ public static class Scenes
         transition.TransitionOut = Overlay("FadeOut");
     }
 
-    // The boss arena, centred on the still camera.
+    // The boss arena, centred on the still camera, walled just past the view's edges; the bosses
+    // wait on the two platforms.
     static void Boss()
     {
-        Solid("Floor", "BasePlatform", 0, -5, 60, 2);
+        Solid("Floor", "BasePlatform", 0, -5, 40, 2);
+        Solid("LeftWall", "Wall", -12.5f, 5, 1, 18);
+        Solid("RightWall", "Wall", 12.5f, 5, 1, 18);
         Solid("Platform", "Platform", -5, -1, 4, 0.5f);
         Solid("Platform", "Platform", 5, -1, 4, 0.5f);
         SceneCamera(null);
-        PlayerRig(-26, -3);
+        PlayerRig(-11, -3);
         SoulSlider();
         PauseMenu();
         SoundBank();
         var transition = Make("Transition", 0, 0, canvas: true).AddComponent<Transition_Boss>();
         transition.TransitionIn = Overlay("BossFadeIn");
-        transition.Bosses = new[] { BossObject(2), BossObject(6) };
+        transition.Bosses = new[] { BossObject(-5), BossObject(5) };
     }
 
     // The ending: two clips, each with its line of dialogue typed out.
@@ -269,7 +272,7 @@ public static class Scenes
     // A forest boss: child 0 its hurtbox, child 1 its counter zone, child 2 its roar.
     static GameObject BossObject(float x)
     {
-        GameObject boss = Make("Boss", x, -3, tag: "Boss", layer: EnemyLayer);
+        GameObject boss = Make("Boss", x, 0.25f, tag: "Boss", layer: EnemyLayer);
         var rb = boss.AddComponent<Rigidbody2D>();
         rb.gravityScale = 3;
         rb.constraints = RigidbodyConstraints2D.FreezeRotation;

@@ -26,6 +26,9 @@ public class End_Behaviour : MonoBehaviour
     public Text DialogueText;
 
     int SceneNumber;
+
+    // The typer running now, so the next clip can stop it.
+    Coroutine Typer;
     
     void Start()
     {
@@ -35,7 +38,7 @@ public class End_Behaviour : MonoBehaviour
         // Advances two seconds before the clip's true end, so a clip shorter than two seconds
         // advances on the first frame.
         Maxtime = Current.length - 2;
-        StartCoroutine(TextAdderThing());
+        Typer = StartCoroutine(TextAdderThing());
     }
 
     // Update is called once per frame
@@ -78,12 +81,10 @@ public class End_Behaviour : MonoBehaviour
             else
             {
                 Current = Scenes[SceneNumber];
-                // StopCoroutine with a fresh enumerator does not match the running one, so the old
-                // typer can keep appending alongside the new one.
-                StopCoroutine(TextAdderThing());
+                StopCoroutine(Typer);
                 Maxtime = Current.length - 2;
                 DialogueText.text = string.Empty;
-                StartCoroutine(TextAdderThing());
+                Typer = StartCoroutine(TextAdderThing());
             }
 
             Player.clip = Current;
