@@ -34,6 +34,12 @@ public static class Program
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || !int.TryParse(words[0], out int count))
                 continue;
+            string unknown = words.Skip(1).FirstOrDefault(k => !Enum.TryParse(k, out KeyCode _));
+            if (unknown != null)
+            {
+                Console.Error.WriteLine($"Unknown key '{unknown}'");
+                continue;
+            }
             KeyCode[] keys = words.Skip(1).Select(Enum.Parse<KeyCode>).ToArray();
             for (int i = 0; i < count && !Engine.Ended; i++)
             {

@@ -76,7 +76,7 @@ public static class Scenes
         SoulSlider();
         PauseMenu();
         SoundBank();
-        var transition = Make("Transition", 0, 0, canvas: true).AddComponent<Transition_In>();
+        var transition = OnCanvas("Transition").AddComponent<Transition_In>();
         transition.TransitionIn = Overlay("FadeIn");
         transition.TransitionOut = Overlay("FadeOut");
     }
@@ -95,7 +95,7 @@ public static class Scenes
         SoulSlider();
         PauseMenu();
         SoundBank();
-        var transition = Make("Transition", 0, 0, canvas: true).AddComponent<Transition_Boss>();
+        var transition = OnCanvas("Transition").AddComponent<Transition_Boss>();
         transition.TransitionIn = Overlay("BossFadeIn");
         transition.Bosses = new[] { BossObject(-5), BossObject(5) };
     }
@@ -191,15 +191,13 @@ public static class Scenes
 
     public static void SoulSlider()
     {
-        GameObject hud = Make("HUD", 0, 0, canvas: true);
-        hud.AddComponent<Canvas>();
+        GameObject hud = OnCanvas("HUD");
         hud.AddComponent<Soul_UI>().UI_Slider = Make("SoulSlider", 0, 0, hud.transform, canvas: true).AddComponent<Slider>();
     }
 
     public static void PauseMenu()
     {
-        GameObject menu = Make("PauseMenu", 0, 0, canvas: true);
-        menu.AddComponent<Canvas>();
+        GameObject menu = OnCanvas("PauseMenu");
         var pause = menu.AddComponent<Pause_Menu>();
         pause.Alpha = Make("Alpha", 0, 0, menu.transform, canvas: true);
         pause.Alpha.SetActive(false);
@@ -377,6 +375,13 @@ public static class Scenes
         if (parent != null)
             g.transform.SetParent(parent);
         g.transform.localPosition = new Vector3(x, y);
+        return g;
+    }
+
+    static GameObject OnCanvas(string name)
+    {
+        GameObject g = Make(name, 0, 0, canvas: true);
+        g.AddComponent<Canvas>();
         return g;
     }
 

@@ -10,7 +10,7 @@ namespace UnityEngine
     // The host's side: it builds scenes, keeps prefabs out of the running scene and runs frames.
     public static class Engine
     {
-        public const float FrameLength = 1f / 60;
+        internal const float FrameLength = 1f / 60;
 
         // Asked to build a scene that a script loads; false when the host does not hold it.
         public static Func<string, bool> BuildScene;
@@ -199,7 +199,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, A, C, P, Q, X, Z, Space, Return, Escape, LeftShift, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0, Mouse1
+        A, C, P, Q, X, Z, Space, Return, Escape, LeftShift, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0, Mouse1
     }
 
     public static class Input

@@ -8,8 +8,8 @@ namespace UnityEngine
     // Orthographic, around its transform's position.
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5;
-        public float aspect = 16f / 9;
+        internal float orthographicSize = 5;
+        internal float aspect = 16f / 9;
 
         public Vector3 WorldToViewportPoint(Vector3 position)
         {

@@ -118,7 +118,7 @@ namespace UnityEngine
         }
 
         internal bool InScene => !Destroyed && !transform.root.gameObject.IsPrefab;
-        public bool activeInHierarchy => ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value) => ActiveSelf = value;
         public bool CompareTag(string t) => tag == t;
@@ -179,7 +179,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
@@ -208,7 +207,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(IEnumerator routine) => Engine.Coroutines.RemoveAll(c => c.Routine == routine);
         public void StopCoroutine(Coroutine routine) => Engine.Coroutines.Remove(routine);
 
         public static void print(object message) => Console.WriteLine(message);
@@ -241,7 +239,6 @@ namespace UnityEngine
 
         public Vector3 up => rotation * new Vector3(0, 1, 0);
         public Transform root => parent == null ? this : parent.root;
-        public int childCount => Children.Count;
         public Transform GetChild(int index) => Children[index];
 
         public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
