@@ -156,7 +156,8 @@ namespace UnityEngine
         internal static System.Random Generator = new System.Random(0);
 
         public static int Range(int min, int max) => max <= min ? min : Generator.Next(min, max);
-        public static float Range(float min, float max) => min + (float)Generator.NextDouble() * (max - min);
+        // Both ends included.
+        public static float Range(float min, float max) => min + (float)(Generator.Next(int.MaxValue) / (double)(int.MaxValue - 1)) * (max - min);
 
         public static Vector2 insideUnitCircle
         {
