@@ -70,7 +70,7 @@ public static class Scenes
             falling.platform.Add(p);
         }
 
-        GameObject flag = Trigger("StageFlag", "StageFlag", 155, 2, 1, 4);
+        GameObject flag = Trigger("StageFlag", "StageFlag", 155, 10, 1, 20);
         flag.AddComponent<HandState_Behaviour>();
         Make("FlagMarker", 0, 0).AddComponent<ClampWithinCamera>().Target = flag;
         SoulSlider();

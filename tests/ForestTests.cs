@@ -71,7 +71,7 @@ public class ForestTests : Stage
         Assert.Equal(60, rig.position.x, 0);
         Assert.Equal(1.5f, rig.position.y, 2);
         var cam = Find("Main Camera").GetComponent<Camera>();
-        Assert.Equal(2, Position("FlagMarker").y);
+        Assert.Equal(Position("StageFlag").y, Position("FlagMarker").y);
         Assert.Equal(cam.ViewportToWorldPoint(new Vector3(0.99f, 0, 0)).x, Position("FlagMarker").x, 2);
 
         Place("Player", 115.5f, 1);
