@@ -113,8 +113,6 @@ namespace UnityEngine
             transform.gameObject = this;
             Components.Add(transform);
             Engine.Objects.Add(this);
-            foreach (Type t in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
-                AddComponent(t);
         }
 
         internal bool InScene => !Destroyed && !transform.root.gameObject.IsPrefab;

@@ -97,7 +97,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         const float Eps = 1e-3f;
-        public static Vector2 gravity = new Vector2(0, -9.81f);
+        internal static Vector2 gravity = new Vector2(0, -9.81f);
 
         static HashSet<(Collider2D, Collider2D)> Ignored = new HashSet<(Collider2D, Collider2D)>();
         static HashSet<(Collider2D, Collider2D)> Touching = new HashSet<(Collider2D, Collider2D)>();
