@@ -46,9 +46,9 @@ public class PlayerMovement : MonoBehaviour {
 	// Update is called once per frame
 	void LateUpdate () {
 
-		// Movement input is skipped during knockback, pause or at zero life, but the knockback
+		// Movement input is skipped during knockback, pause or at zero life or below, but the knockback
 		// status still advances every frame.
-		if (!DamageColScript.Knockback && !GameManager.Paused && Player.GetLife() != 0) //If player is not in a knockback state, execute player movement
+		if (!DamageColScript.Knockback && !GameManager.Paused && Player.GetLife() > 0) //If player is not in a knockback state, execute player movement
         {
 			PlayerMove ();
 		}

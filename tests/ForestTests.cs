@@ -122,7 +122,7 @@ public class ForestTests : Stage
 
         // A shot met in the window flies back and counters its shooter.
         Place("Player", 111.5f, 1);
-        while (Find("Shot(Clone)") == null || Position("Shot(Clone)").x > 114)
+        for (int i = 0; i < 600 && (Find("Shot(Clone)") == null || Position("Shot(Clone)").x > 114); i++)
             Run(1);
         Run(1, KeyCode.C);
         Run(4);
@@ -156,7 +156,12 @@ public class ForestTests : Stage
         Assert.Equal(0, Player.GetLife());
         Run(5);
         Assert.Equal("Death", Player_Anim.Anim.State);
+        // One more hit after death: the arrows still do not move it.
+        Run(90);
+        Assert.Equal(-1, Player.GetLife());
+        Place("Player", 20, 1);
         Body("Player").constraints = RigidbodyConstraints2D.FreezeRotation;
+        Run(30);
         Run(10, KeyCode.RightArrow);
         Assert.Equal(0, Body("Player").velocity.x);
     }
