@@ -271,11 +271,19 @@ public class ForestTests : Stage
     public void SkillsSpendSouls()
     {
         Play();
+        // A heal just after the walk-in: 2 s in place, once the ground has stopped the player.
+        float start = Position("Player").x;
+        Run(1, KeyCode.A);
+        Run(60, KeyCode.RightArrow);
+        Assert.InRange(Position("Player").x, start, start + 1.5f);
+        Run(60);
+
+        DataStorage.Instance.SetInt("SoulCount", 50);
         Place("Player", 20, 1);
         Run(1, KeyCode.Z);
         Run(2);
         Assert.Equal(35, SoulCount);
-        Assert.Equal(100, Body("Player").velocity.x);
+        Assert.InRange(Body("Player").velocity.x, 99, 100);
         Assert.False(Find("DamageCollider").GetComponent<BoxCollider2D>().enabled);
         Assert.NotNull(Find("Ghost(Clone)"));
         Assert.NotNull(Find("DashCD(Clone)"));
@@ -293,7 +301,7 @@ public class ForestTests : Stage
         Assert.True(Position("Player").y < 4.5f);
         Run(60);
 
-        // Heal: a life back, 2 s in place, its icon beside the counter's.
+        // Heal: a life back, its icon beside the counter's.
         Place("Player", 62, 1);
         Run(60);
         Assert.Equal(4, Player.GetLife());
@@ -306,10 +314,7 @@ public class ForestTests : Stage
         Assert.Equal("PetHead", Player_Anim.Anim.State);
         Run(2);
         Assert.Equal(Position("CounterCD(Clone)").x + 1.3f, Position("HealCD(Clone)").x, 3);
-        float x = Position("Player").x;
-        Run(60, KeyCode.RightArrow);
-        Assert.Equal(x, Position("Player").x, 3);
-        Run(60);
+        Run(120);
 
         // Too few souls: nothing happens.
         Run(1, KeyCode.Z);

@@ -1,5 +1,5 @@
-// A stand-in for the Unity engine: plain 2D physics of axis-aligned boxes, with no rotation,
-// friction or bounce, written from what src/ and the example call (see README.md).
+// A stand-in for the Unity engine: plain 2D physics of axis-aligned boxes, with no rotation or
+// bounce and friction on the ground only, written from what src/ and the example call (see README.md).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -202,7 +202,10 @@ namespace UnityEngine
                     rb.velocity.y = 0;
                 var own = colliders.Where(c => !c.isTrigger && bodyOf[c] == rb).ToList();
                 Move(rb, own, solids, 0, rb.velocity.x * dt, colliding);
-                Move(rb, own, solids, 1, rb.velocity.y * dt, colliding);
+                // Resting on the top of a solid, it loses speed across to friction 0.4.
+                float fall = rb.velocity.y * dt;
+                if (Move(rb, own, solids, 1, fall, colliding) && fall < 0)
+                    rb.velocity.x = Math.Sign(rb.velocity.x) * Math.Max(0, Math.Abs(rb.velocity.x) - 0.4f * Math.Abs(gravity.y) * rb.gravityScale * dt);
             }
             var previous = Colliding;
             Colliding = colliding;
@@ -237,11 +240,11 @@ namespace UnityEngine
             b.gameObject.SendMessage(message, a);
         }
 
-        // Moves the body along one axis, stopping its colliders at the first solid in the way.
-        static void Move(Rigidbody2D rb, List<Collider2D> own, List<(Collider2D Collider, (Vector2 Min, Vector2 Max) Box)> solids, int axis, float delta, HashSet<(Collider2D, Collider2D)> colliding)
+        // Moves the body along one axis, stopping its colliders at the first solid in the way; true when one did.
+        static bool Move(Rigidbody2D rb, List<Collider2D> own, List<(Collider2D Collider, (Vector2 Min, Vector2 Max) Box)> solids, int axis, float delta, HashSet<(Collider2D, Collider2D)> colliding)
         {
             if (delta == 0)
-                return;
+                return false;
             var gaps = new List<(Collider2D, Collider2D, float)>();
             foreach (Collider2D c in own)
             {
@@ -272,6 +275,7 @@ namespace UnityEngine
             }
             float step = Math.Sign(delta) * allowed;
             rb.transform.position += axis == 0 ? new Vector3(step, 0) : new Vector3(0, step);
+            return hits.Count > 0;
         }
 
         static float Pick(Vector2 v, int axis) => axis == 0 ? v.x : v.y;
