@@ -62,8 +62,17 @@ public static class Program
             parts.Add($"Player {player.transform.position} v{player.GetComponent<Rigidbody2D>().velocity} lives {Player.GetLife()} "
                 + $"souls {DataStorage.Instance.GetInt("SoulCount", 0)} anim {anim.State ?? "-"} State {(Player_Anim.PlayerAnimation)(int)anim.Parameters.GetValueOrDefault("State", 0)}");
         }
+        if (GameObject.Find("Main Camera") is GameObject cam)
+            parts.Add($"Camera {cam.transform.position}");
+        var made = new SortedDictionary<string, int>();
         foreach (GameObject g in Engine.Scene)
         {
+            // Souls, falling platforms, shots and spikes by place; what else the scripts make, counted by name.
+            bool actor = g == player || g.GetComponent<AI_Parent>() != null || g.GetComponent<Boss>() != null;
+            if (!actor && (g.GetComponent<Rigidbody2D>() != null || g.GetComponent<ClampWithinCamera>() != null))
+                parts.Add($"{g.name} {g.transform.position}");
+            else if (!actor && g.name.EndsWith("(Clone)"))
+                made[g.name] = made.GetValueOrDefault(g.name) + 1;
             if (g.GetComponent<AI_Parent>() is AI_Parent enemy)
                 parts.Add($"{g.name} hp {enemy.Health} {g.transform.position}");
             if (g.GetComponent<Boss>() is Boss boss)
@@ -76,6 +85,8 @@ public static class Program
             if (g.GetComponent<End_Behaviour>() is End_Behaviour ending)
                 parts.Add($"clip {ending.Player.clip?.name} at {ending.Player.time:0.00}s \"{ending.DialogueText.text}\"");
         }
+        if (made.Count > 0)
+            parts.Add("made: " + string.Join(" ", made.Select(m => $"{m.Key} x{m.Value}")));
         Console.WriteLine(string.Join(" | ", parts));
     }
 }

@@ -184,7 +184,7 @@ public static class Scenes
     // "Main Camera", under the rig that moves it or standing still over the arena.
     public static Camera SceneCamera(Transform rig)
     {
-        GameObject cam = Make("Main Camera", rig == null ? 0 : rig.position.x, rig == null ? 0 : rig.position.y, rig, "SceneCam");
+        GameObject cam = Make("Main Camera", 0, 0, rig, "SceneCam");
         cam.AddComponent<Cam_Shake>();
         return cam.AddComponent<Camera>();
     }
