@@ -706,7 +706,14 @@ public class Boss_Forest : Boss
 
     private void ResetSkill()
     {
+        // A dash cut short gets its platform collisions back here, as its own end would do.
+        foreach (GameObject PlatformObj in Platform)
+        {
+            Physics2D.IgnoreCollision(PlatformObj.GetComponent<BoxCollider2D>(), GetComponent<CircleCollider2D>(), false);
+        }
+
         SkillSwiftStrike = false;
+        FlyShoot = false;
         StartActionTimer = 0;
         PostAtkTimer = 0;
         CurSlashOutAmount = 0;

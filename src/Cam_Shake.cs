@@ -23,6 +23,10 @@ public class Cam_Shake : MonoBehaviour
             // offset.
             CameraMovement.localPosition = Random.insideUnitCircle * ShakeIntensity;
             ShakeDuration -= Time.deltaTime;
+
+            // Back at the rest offset once the shake is over.
+            if (ShakeDuration <= 0)
+                CameraMovement.localPosition = Vector3.zero;
         }        
     }
 

@@ -78,10 +78,6 @@ public class Ground_Enemy_AI_Forest : Ground_Enemy_AI
 		{
 		Grounded = true;
 		}
-		else
-		{
-		Grounded = false;
-		}
 	}
 	protected override IEnumerator WaitforHitstun()
 	{

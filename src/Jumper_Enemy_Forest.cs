@@ -50,8 +50,7 @@ public class Jumper_Enemy_Forest : Ground_Enemy_AI
 	}
 
 	/// <summary>
-	/// Touching anything other than a platform clears Grounded, blocking jumps until a platform is
-	/// touched again.
+	/// Touching a platform sets Grounded; other contacts, such as a wall, leave it as it is.
 	/// </summary>
 	void OnCollisionEnter2D(Collision2D collision)
 	{
@@ -62,10 +61,6 @@ public class Jumper_Enemy_Forest : Ground_Enemy_AI
 		else if (collision.gameObject.CompareTag ("BasePlatform")) 
 		{
 			Grounded = true;
-		}
-		else
-		{
-			Grounded = false;
 		}
 	}
 	/// <summary>

@@ -24,16 +24,16 @@ public class PlayerBottomCollision : MonoBehaviour
         {
             JustGroundedTimer += Time.deltaTime;
 
-            // If an attack or counter blocks the Idle, the timer is not reset and the check will
-            // be re-run on the next landing without the delay.
+            // The timer restarts even when an attack or counter blocks the Idle, so each landing
+            // waits its own delay.
             if(JustGroundedTimer >= JustGroundedDuration)
             {
                 justGrounded = false;
+                JustGroundedTimer = 0;
 
                 if(playerAnim.GetComponent<Player_Anim>().Attack == false && playerAnim.GetComponent<Player_Anim>().Counter == false)
                 {
                     Player_Anim.Anim.Play("Idle");
-                    JustGroundedTimer = 0;
                 }
             }
 

@@ -7,11 +7,11 @@ public class PlayerTopCollision : MonoBehaviour
 
     /// <summary>
     /// Finishes a drop-through: once the head leaves the platform, the player collider comes back
-    /// on.
+    /// on. Leaving any other collider does not end it.
     /// </summary>
     private void OnTriggerExit2D(Collider2D ExitCol)
     {
-        if (player.GetComponent<PlayerMovement>().GetJumpDown() == true)
+        if (player.GetComponent<PlayerMovement>().GetJumpDown() == true && ExitCol.gameObject.tag == "Platform")
         {
             player.GetComponent<PlayerMovement>().SetJumpDown(false);
 

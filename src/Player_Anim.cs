@@ -212,9 +212,9 @@ public class Player_Anim : MonoBehaviour
 
     void JumpAnimation()
     {
-        // Falling faster than 5 units/s switches to the fall animation unless sliding, attacking
-        // or countering.
-        if (ThePlayer.GetComponent<Rigidbody2D>().velocity.y < -5 && ThePlayer.GetComponent<PlayerMovement>().IsWallSliding == false && Attack == false && Counter == false)
+        // Falling faster than 5 units/s switches to the fall animation unless sliding, attacking,
+        // countering or dead.
+        if (ThePlayer.GetComponent<Rigidbody2D>().velocity.y < -5 && ThePlayer.GetComponent<PlayerMovement>().IsWallSliding == false && Attack == false && Counter == false && Player.GetLife() > 0)
         {
             Anim.Play("JumpDown");
         }

@@ -98,13 +98,12 @@ public class Player_Counter : MonoBehaviour
             theCounterCD.transform.position = new Vector3(transform.position.x, transform.position.y + 2.5f, transform.position.z); //The position of the Cooldown icons
         }
         
-        // Once the cooldown goes negative this else runs every frame, so amountOfCd drops again
-        // each frame and Remove and Destroy repeat on an already removed icon.
+        // The icon is removed once, on the first frame after its cooldown runs out.
         if (Counter_Cooldown >= 0f) //Timer
         {
             Counter_Cooldown -= Time.deltaTime;
         }
-        else //After counter timer is finished, remove the cd ui
+        else if (IsCooldown) //After counter timer is finished, remove the cd ui
         {
             IsCooldown = false;
             Skills.amountOfCd--;

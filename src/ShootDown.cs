@@ -9,9 +9,9 @@ public class ShootDown : MonoBehaviour
 
     void Start()
     {
-        // Sets the velocity once, scaled by the first frame's deltaTime, so the fall speed depends
-        // on the frame rate at spawn.
-        GetComponent<Rigidbody2D>().velocity = transform.up * -Speed * Time.deltaTime;
+        // Sets the velocity once, scaled by the fixed physics step, so the fall speed is the same
+        // at any frame rate.
+        GetComponent<Rigidbody2D>().velocity = transform.up * -Speed * Time.fixedDeltaTime;
         Anim = GetComponent<Animator>();
     }
 

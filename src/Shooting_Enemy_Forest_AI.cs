@@ -37,8 +37,9 @@ public class Shooting_Enemy_Forest_AI : Ground_Enemy_AI
 				}
 			ShootLag = ShootLag_Store;
 			Shoot_Cooldown = Shoot_Cooldown_Store;
-			// Relative force gives a small backward and upward hop as recoil.
-			ThisRB.AddRelativeForce(new Vector2(-300, 300));
+			// Relative force gives a small backward and upward hop as recoil, backward by this enemy's
+			// facing, since negative scale does not turn the force.
+			ThisRB.AddRelativeForce(new Vector2(transform.localScale.x > 0 ? -300 : 300, 300));
 		  }
 	      else if(ShootLag >= 0)
 		  {

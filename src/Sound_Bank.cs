@@ -23,6 +23,8 @@ public class Sound_Bank : MonoBehaviour
         else if (instance != this)
         {
             Destroy(gameObject);
+            // A duplicate leaves the first bank's source in place.
+            return;
         }
         theBossSFX = GetComponent<AudioSource>(); 
     }

@@ -10,7 +10,8 @@ public class SpikeFall : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GetComponent<Rigidbody2D>().velocity = transform.up * -Speed * Time.deltaTime;
+        // Scaled by the fixed physics step, so the speed is the same at any frame rate.
+        GetComponent<Rigidbody2D>().velocity = transform.up * -Speed * Time.fixedDeltaTime;
         // Uses the main camera so impacts can shake it. StartShake ignores the duration it is
         // given.
         Bosscam = GameObject.Find("Main Camera");

@@ -62,7 +62,8 @@ public class BossTests : Stage
     public void ACounteredDashStunsTheBossAndEveryHitLands()
     {
         Boss_Forest boss = Bosses()[0];
-        for (int i = 0; i < 1200 && State(boss) != 3; i++)
+        // The swift strike: a side slash that moves the boss without speed.
+        for (int i = 0; i < 1200 && (State(boss) != 3 || boss.GetComponent<Rigidbody2D>().velocity.x != 0); i++)
             Run(1);
         Place("Player", boss.transform.position.x - 1.5f, boss.transform.position.y);
         Run(2, KeyCode.C);
@@ -76,6 +77,11 @@ public class BossTests : Stage
         Run(90);
         Assert.False(boss.GetIsCountered());
         Assert.NotNull(boss.GetComponentInChildren<Enemy_Invul>());
+
+        // The dash's pass through the platforms ended with it.
+        boss.transform.position = new Vector3(-5, 2);
+        Run(60);
+        Assert.Equal(0.25f, boss.transform.position.y, 2);
     }
 
     [Fact]
@@ -109,6 +115,13 @@ public class BossTests : Stage
             Run(1);
         var spikes = Engine.Scene.Where(g => g.name.StartsWith("Spike")).ToList();
         Assert.Equal(8, spikes.Count);
+        // A spike falls as fast when the frames are shorter.
+        Run(1);
+        Time.timeScale = 0.5f;
+        var slow = Object.Instantiate(Bosses()[0].Spikes[0], new Vector3(0, 20), Quaternion.identity);
+        Run(1);
+        Time.timeScale = 1;
+        Assert.Equal(spikes[0].GetComponent<Rigidbody2D>().velocity, slow.GetComponent<Rigidbody2D>().velocity);
         // Two that fall clear of the platforms, onto the floor.
         var open = spikes.Where(g => System.Math.Abs(g.transform.position.x) < 2.5f || System.Math.Abs(g.transform.position.x) > 7.5f).ToList();
         Place("Player", open[0].transform.position.x, -3);

@@ -32,6 +32,26 @@ public class EnemyTests : Stage
     }
 
     [Fact]
+    public void ACounteredEnemyThatSlidesIntoItsPenWallStillJumps()
+    {
+        Play();
+        foreach (var (name, x) in new[] { ("ForestEnemy", 72f), ("Jumper", 86f) })
+        {
+            // Countered from behind, it lands and slides on into the wall.
+            Place(name, x, 0.5f);
+            Place("Player", x - 1.5f, 1);
+            var enemy = Find(name).GetComponent<AI_Parent>();
+            enemy.transform.localScale = new Vector3(1, 1, 1);
+            enemy.MovementSpeed = 2;
+            enemy.IdleTimer = 10;
+            Run(1, KeyCode.C);
+            Run(150);
+            Place("Player", x + 3, 1);
+            Assert.True(Highest(name, 200) > 1.5f);
+        }
+    }
+
+    [Fact]
     public void TheRollerOnlyBouncesOffHitsWhileRolling()
     {
         Play();

@@ -118,6 +118,7 @@ public class ForestTests : Stage
         Assert.Equal(10, Body("Shooter").velocity.x);
         Run(90);
         Assert.Null(Find("CounterCD(Clone)"));
+        Assert.Equal(0, Skills.amountOfCd);
         Assert.True(shooter.Damager.enabled);
 
         // A shot met in the window flies back and counters its shooter.
@@ -413,6 +414,9 @@ public class ForestTests : Stage
     {
         Play();
         var bank = Find("SoundBank").GetComponent<Sound_Bank>();
+        // A second bank goes at its start and leaves the first one playing.
+        Object.Instantiate(bank.gameObject);
+        Run(1);
         Assert.Equal(0.6f, bank.Sounds_BGM[0].volume);
         Assert.Contains("Sound: Swing at 1", Output(() => Run(1, KeyCode.X)));
         Sound_Bank.Mute = true;

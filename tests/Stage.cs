@@ -20,6 +20,7 @@ public abstract class Stage
         GameManager.Paused = false;
         Sound_Bank.Mute = false;
         Skills.skillOfList.Clear();
+        Skills.amountOfCd = 0;
         typeof(Boss_Forest).GetField("bossAmount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 2);
         Scenes.Build(scene);
     }

@@ -192,6 +192,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime = Engine.FrameLength;
+        // The physics step at normal speed: one frame.
+        public static float fixedDeltaTime = Engine.FrameLength;
         public static float timeScale = 1;
         internal static double GameTime;
         internal static double RealTime;
