@@ -203,32 +203,32 @@ public class Boss_Forest : Boss
     {
         if (CurrentState == BossState.NormalIdle)
         {
-            Anim.SetInteger("State", Convert.ToInt32(BossState.NormalIdle));
+            Anim.SetInteger("State", (int)BossState.NormalIdle);
 
             // Below half health the boss switches to AngryIdle and stays there, because only the
             // NormalIdle branch checks health.
             if (Health <= MaxHealth / 2)
             {
                 CurrentState = BossState.AngryIdle;
-                Anim.SetInteger("State", Convert.ToInt32(BossState.AngryIdle));
+                Anim.SetInteger("State", (int)BossState.AngryIdle);
             }
        
         }
         else if (CurrentState == BossState.SideSlash || CurrentState == BossState.SlashOut)
         {
-            Anim.SetInteger("State", Convert.ToInt32(BossState.SideSlash));
+            Anim.SetInteger("State", (int)BossState.SideSlash);
         }
         else if (CurrentState == BossState.PreSideSlash)
         {
-            Anim.SetInteger("State", Convert.ToInt32(BossState.PreSideSlash));
+            Anim.SetInteger("State", (int)BossState.PreSideSlash);
         }
         else if (CurrentState == BossState.PreDoubleSlash)
         {
-            Anim.SetInteger("State", Convert.ToInt32(BossState.PreDoubleSlash));
+            Anim.SetInteger("State", (int)BossState.PreDoubleSlash);
         }
         else if (CurrentState == BossState.Countered)
         {
-            Anim.SetInteger("State", Convert.ToInt32(BossState.Countered));
+            Anim.SetInteger("State", (int)BossState.Countered);
         }
     }
 
@@ -814,6 +814,4 @@ public class Boss_Forest : Boss
         LoadScene.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
         LoadScene.GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
     }
-
-    private delegate void Action();
 }
