@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -42,8 +41,8 @@ public class WalkIn_WalkOut : MonoBehaviour
             if (NonPlayableTime > 0)
             {
                 BottomCollider.SetActive(false);
-                // State 1 is the walk animation state used for both entry and exit.
-                Anim.SetInteger("State", Convert.ToInt32(1));
+                // The running state is the walk used for both entry and exit.
+                Anim.SetInteger("State", (int)Player_Anim.PlayerAnimation.Running);
                 NonPlayableTime -= Time.deltaTime;
                 GetComponent<Rigidbody2D>().velocity = new Vector2(10, gameObject.GetComponent<Rigidbody2D>().velocity.y);
 
@@ -104,7 +103,7 @@ public class WalkIn_WalkOut : MonoBehaviour
                     transform.localScale = new Vector2(transform.localScale.x * -1, transform.localScale.y);
                 }
 
-                Anim.SetInteger("State", Convert.ToInt32(1));
+                Anim.SetInteger("State", (int)Player_Anim.PlayerAnimation.Running);
 
                 GetComponent<Rigidbody2D>().velocity = new Vector2(10, gameObject.GetComponent<Rigidbody2D>().velocity.y);
             }
