@@ -260,7 +260,7 @@ public class AI_Parent : MonoBehaviour
 		for(int x=0; x < NumberOfDrops; x++)
 		{
 			Clone = Instantiate(ScoreObject, transform.position, transform.rotation);
-			Clone.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-8,8),Random.Range(-20,20)), ForceMode2D.Impulse);
+			Clone.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-8,8),Random.Range(-20,20)), ForceMode2D.Impulse);
 
 		}
 		Destroy (ThisObject);

@@ -13,8 +13,8 @@ public class GhostEffect : MonoBehaviour
     {
         Sprite = GetComponent<SpriteRenderer>();
         Sprite.sprite = GameObject.Find("Player").GetComponent<SpriteRenderer>().sprite;
-        transform.position = GameObject.Find("Player").GetComponent<Player>().transform.position;
-        transform.localScale = GameObject.Find("Player").GetComponent<Player>().transform.localScale;
+        transform.position = GameObject.Find("Player").transform.position;
+        transform.localScale = GameObject.Find("Player").transform.localScale;
         // Colour channels clamp to 1, so RGB 50 is white at 20% alpha.
         Sprite.color = new Vector4(50, 50, 50, 0.2f);
         Destroy(gameObject, timer);

@@ -160,7 +160,7 @@ public class Skills : MonoBehaviour {
 			if (!isDashCd)
 			{
 				isDashCd = true;
-				theDashCd = Instantiate(DashCd, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+				theDashCd = Instantiate(DashCd, transform.position, Quaternion.identity);
 				theDashCd.transform.localScale = new Vector3(4f, 4f); //Resizing the icon
 				amountOfCd++; //Increment the index of the icon used. In case if user swap between skills, there will be no overlaid skill icons
 				skillOfList.Add(theDashCd); //Add this icon into this list
@@ -178,16 +178,16 @@ public class Skills : MonoBehaviour {
 			{
 				// With a facing check, x is 100 or -100; an aimed-down strike then sets y to -50
 				// and keeps that x.
-				TheObject.GetComponent<Rigidbody2D> ().velocity = new Vector2 (StrikeForce, TheObject.gameObject.GetComponent<Rigidbody2D> ().velocity.y);
+				TheObject.GetComponent<Rigidbody2D> ().velocity = new Vector2 (StrikeForce, TheObject.GetComponent<Rigidbody2D> ().velocity.y);
 			}
 			else //If player is facing left, enable him to push to the left
 			{
-				TheObject.GetComponent<Rigidbody2D> ().velocity = new Vector2 (-StrikeForce, TheObject.gameObject.GetComponent<Rigidbody2D> ().velocity.y);
+				TheObject.GetComponent<Rigidbody2D> ().velocity = new Vector2 (-StrikeForce, TheObject.GetComponent<Rigidbody2D> ().velocity.y);
 			}
 
 			if (AimedDown) //If the player aimed down, push the player down
 			{
-				TheObject.GetComponent<Rigidbody2D> ().velocity = new Vector2 (TheObject.gameObject.GetComponent<Rigidbody2D> ().velocity.x, -Downs);
+				TheObject.GetComponent<Rigidbody2D> ().velocity = new Vector2 (TheObject.GetComponent<Rigidbody2D> ().velocity.x, -Downs);
 			}
 		}
 	}
@@ -247,7 +247,7 @@ public class Skills : MonoBehaviour {
 			&& DataStorage.Instance.GetInt ("SoulCount", 0) >= petHeadAmount) //No duplication of the skill and he should have the required amount
 		{
 			usingSkill = true;
-			theHealCd = Instantiate(HealCd, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+			theHealCd = Instantiate(HealCd, transform.position, Quaternion.identity);
 			theHealCd.transform.localScale = new Vector3(4f, 4f); //Resizing the icon
 			amountOfCd++; //Increment the index of the icon used. In case if user swap between skills, there will be no overlaid skill icons
 			skillOfList.Add(theHealCd); //Add this icon into this list
@@ -300,12 +300,12 @@ public class Skills : MonoBehaviour {
 					GameObject Temp = Instantiate(ScoreObject, transform.position, transform.rotation);
 					// Each of the 9 drops gets a random integer impulse, x from -18 to 17 and y
 					// from -20 to 19, as Random.Range with ints leaves out the upper bound.
-					Temp.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-18, 18), Random.Range(-20, 20)),ForceMode2D.Impulse);
+					Temp.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-18, 18), Random.Range(-20, 20)),ForceMode2D.Impulse);
 				}
 
 				usingSkill = true;
 
-				theCrushCd = Instantiate(CrushCd, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+				theCrushCd = Instantiate(CrushCd, transform.position, Quaternion.identity);
 				theCrushCd.transform.localScale = new Vector3(4f, 4f); //Resizing the icon
 				amountOfCd++; //Increment the index of the icon used. In case if user swap between skills, there will be no overlaid skill icons
 				skillOfList.Add(theCrushCd); //Add this icon into this list

@@ -103,7 +103,6 @@ namespace UnityEngine
         internal List<Component> Components = new List<Component>();
 
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
 
         // A RectTransform among the types makes a UI object.
         public GameObject(string name = "GameObject", params Type[] components)
