@@ -71,7 +71,7 @@ public class DamageCollider : MonoBehaviour
             if (KnockbackInvul == false)
             {
                 Player.DecreaseLife();
-                AttackEnemy(EnterCol);
+                StartKnockback(EnterCol);
             }
         }
 
@@ -86,7 +86,7 @@ public class DamageCollider : MonoBehaviour
                 if (KnockbackInvul == false)
                 {
                     Player.DecreaseLife();
-                    AttackEnemy(EnterCol);
+                    StartKnockback(EnterCol);
                 }
             }
             else
@@ -97,7 +97,7 @@ public class DamageCollider : MonoBehaviour
         }
     }
 
-    private void AttackEnemy(Collider2D EnterCol)
+    private void StartKnockback(Collider2D EnterCol)
     {
             KnockbackInvul = true;
             Knockback = true;
