@@ -11,7 +11,7 @@ public class Sound_Bank : MonoBehaviour
     public AudioSource[] Sounds_Player_SFX;
     public AudioSource[] Sounds_Boss_SFX;
     public AudioSource[] Sounds_BGM;
-    static AudioSource theBossSFX;
+    static AudioSource theSFX;
 
     // Use this for initialization
     void Start()
@@ -26,7 +26,7 @@ public class Sound_Bank : MonoBehaviour
             // A duplicate leaves the first bank's source in place.
             return;
         }
-        theBossSFX = GetComponent<AudioSource>(); 
+        theSFX = GetComponent<AudioSource>(); 
     }
 
     /// <summary>
@@ -82,9 +82,9 @@ public class Sound_Bank : MonoBehaviour
     /// </summary>
     public static void PlayMusic(AudioClip clip, float volume = 1.0f)
     {
-        if(theBossSFX != null)
+        if(theSFX != null)
         {
-            theBossSFX.PlayOneShot(clip, volume);
+            theSFX.PlayOneShot(clip, volume);
         }
     }
 
