@@ -75,10 +75,10 @@ public class Player_Counter : MonoBehaviour
                     // sits in the row before the first layout pass.
                     theCounterCD = Instantiate(CounterCD, new Vector3(transform.position.x, transform.position.y + 2.5f, transform.position.z), Quaternion.identity); //Instantiate the prefab
                     theCounterCD.transform.localScale = new Vector3(4f,4f); //Resizing
-                    // amountOfCd and skillOfList are static and shared with Skills; every add here
+                    // amountOfCd and listOfCd are static and shared with Skills; every add here
                     // is undone in the cooldown-expired branch below.
                     Skills.amountOfCd++; //Inc the value of icon one
-                    Skills.skillOfList.Add(theCounterCD); //Add it into the list
+                    Skills.listOfCd.Add(theCounterCD); //Add it into the list
                 }
 
                 Counter_Uptime -= Time.deltaTime; //Reduce counter uptime
@@ -107,7 +107,7 @@ public class Player_Counter : MonoBehaviour
         {
             IsCooldown = false;
             Skills.amountOfCd--;
-            Skills.skillOfList.Remove(theCounterCD);
+            Skills.listOfCd.Remove(theCounterCD);
             Destroy(theCounterCD);
         }
     }

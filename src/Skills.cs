@@ -57,7 +57,7 @@ public class Skills : MonoBehaviour {
 	/// Static, so the list and count outlive the instance and are shared with Player_Counter;
 	/// entries must be removed by whoever added them.
 	/// </summary>
-	public static List <GameObject> skillOfList = new List<GameObject>(); //A list for storing cooldowns
+	public static List <GameObject> listOfCd = new List<GameObject>(); //A list for storing cooldowns
 	public static int amountOfCd = 0; //The amount of skills in use, use to update the cooldown icon
 
 	public AudioClip[] skillSound;
@@ -89,7 +89,7 @@ public class Skills : MonoBehaviour {
 					CanUseSwiftStrike = true; //Player can use swift strike again
 					isDashCd = false; //Remove dash ICON
 					amountOfCd--; 
-					skillOfList.Remove(theDashCd);
+					listOfCd.Remove(theDashCd);
 					Destroy(theDashCd);
 				}
 			}
@@ -104,16 +104,16 @@ public class Skills : MonoBehaviour {
 	private void CheckCdPos()
     {
 		
-		for(int x = 0; x < skillOfList.Count; x++) //Loops for each objets in the list
+		for(int x = 0; x < listOfCd.Count; x++) //Loops for each objets in the list
         {
 			// Icons are spaced 1.3 apart by list order; e.g. the third icon (x=2) sits at player x
 			// - 0.3 + 2.6.
 			float space = 1.3f * x;
 
 			// A destroyed icon compares equal to null, so it is skipped here.
-			if(skillOfList[x] != null)
+			if(listOfCd[x] != null)
             {
-				skillOfList[x].transform.position = new Vector3(transform.position.x - 0.3f + space,
+				listOfCd[x].transform.position = new Vector3(transform.position.x - 0.3f + space,
 															    transform.position.y + 2.5f,
 															    transform.position.z);
             }
@@ -163,14 +163,14 @@ public class Skills : MonoBehaviour {
 				theDashCd = Instantiate(DashCd, transform.position, Quaternion.identity);
 				theDashCd.transform.localScale = new Vector3(4f, 4f); //Resizing the icon
 				amountOfCd++; //Increment the index of the icon used. In case if user swap between skills, there will be no overlaid skill icons
-				skillOfList.Add(theDashCd); //Add this icon into this list
+				listOfCd.Add(theDashCd); //Add this icon into this list
             }
 
 			ActivatedSwiftStrike = true; //Used for the player, to activate the skill
 			CanUseSwiftStrike = false; //To ensure player cant spam swift strike
 
 			float StrikeForce = 100; //The force push of the swift strike
-			float Downs = 50; //The downward aiming force
+			float DownForce = 50; //The downward aiming force
 
 			TheObject.GetComponent<PlayerMovement> ().enabled = false; //Deactivate player movement
 
@@ -187,7 +187,7 @@ public class Skills : MonoBehaviour {
 
 			if (AimedDown) //If the player aimed down, push the player down
 			{
-				TheObject.GetComponent<Rigidbody2D> ().velocity = new Vector2 (TheObject.GetComponent<Rigidbody2D> ().velocity.x, -Downs);
+				TheObject.GetComponent<Rigidbody2D> ().velocity = new Vector2 (TheObject.GetComponent<Rigidbody2D> ().velocity.x, -DownForce);
 			}
 		}
 	}
@@ -250,7 +250,7 @@ public class Skills : MonoBehaviour {
 			theHealCd = Instantiate(HealCd, transform.position, Quaternion.identity);
 			theHealCd.transform.localScale = new Vector3(4f, 4f); //Resizing the icon
 			amountOfCd++; //Increment the index of the icon used. In case if user swap between skills, there will be no overlaid skill icons
-			skillOfList.Add(theHealCd); //Add this icon into this list
+			listOfCd.Add(theHealCd); //Add this icon into this list
 
 			DataStorage.Instance.SetInt("SoulCount", (DataStorage.Instance.GetInt("SoulCount", 0) - petHeadAmount)); //Deduct the soul need
 
@@ -276,7 +276,7 @@ public class Skills : MonoBehaviour {
 				PetHeadTimer = 0;
 
 				amountOfCd--;
-				skillOfList.Remove(theHealCd);
+				listOfCd.Remove(theHealCd);
 				Destroy(theHealCd);
 			}
 		}
@@ -308,7 +308,7 @@ public class Skills : MonoBehaviour {
 				theCrushCd = Instantiate(CrushCd, transform.position, Quaternion.identity);
 				theCrushCd.transform.localScale = new Vector3(4f, 4f); //Resizing the icon
 				amountOfCd++; //Increment the index of the icon used. In case if user swap between skills, there will be no overlaid skill icons
-				skillOfList.Add(theCrushCd); //Add this icon into this list
+				listOfCd.Add(theCrushCd); //Add this icon into this list
 
 				startCrush = true;
 				GetComponent<PlayerMovement>().enabled = false;
@@ -348,7 +348,7 @@ public class Skills : MonoBehaviour {
 				CrushTimer = 0;
 
 				amountOfCd--;
-				skillOfList.Remove(theCrushCd);
+				listOfCd.Remove(theCrushCd);
 				Destroy(theCrushCd);
 			}
 		}

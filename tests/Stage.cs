@@ -19,7 +19,7 @@ public abstract class Stage
         DataStorage.Instance.SetInt("SoulCount", 0);
         GameManager.Paused = false;
         Sound_Bank.Mute = false;
-        Skills.skillOfList.Clear();
+        Skills.listOfCd.Clear();
         Skills.amountOfCd = 0;
         typeof(Boss_Forest).GetField("bossAmount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 2);
         Scenes.Build(scene);
