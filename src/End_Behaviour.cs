@@ -38,7 +38,7 @@ public class End_Behaviour : MonoBehaviour
         // Advances two seconds before the clip's true end, so a clip shorter than two seconds
         // advances on the first frame.
         Maxtime = Current.length - 2;
-        Typer = StartCoroutine(TextAdderThing());
+        Typer = StartCoroutine(TypeDialogue());
     }
 
     // Update is called once per frame
@@ -84,7 +84,7 @@ public class End_Behaviour : MonoBehaviour
                 StopCoroutine(Typer);
                 Maxtime = Current.length - 2;
                 DialogueText.text = string.Empty;
-                Typer = StartCoroutine(TextAdderThing());
+                Typer = StartCoroutine(TypeDialogue());
             }
 
             Player.clip = Current;
@@ -97,7 +97,7 @@ public class End_Behaviour : MonoBehaviour
     /// Types Dialogue[SceneNumber] one character every 0.025 real seconds; needs one Dialogue entry
     /// per clip that can play.
     /// </summary>
-    IEnumerator TextAdderThing()
+    IEnumerator TypeDialogue()
     {
 
 
