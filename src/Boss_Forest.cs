@@ -167,7 +167,7 @@ public class Boss_Forest : Boss
         {
             if (StartSpawn == false)
             {
-                IsFacingLeft();
+                FacePlayer();
                 CheckHealthStatus();
                 SwiftStrikeTimer();
                 SlashingOut();
@@ -341,7 +341,7 @@ public class Boss_Forest : Boss
         }
     }
 
-    private void IsFacingLeft()
+    private void FacePlayer()
     {
         if (CheckForFacing == true)
         {
